@@ -54,7 +54,8 @@ namespace WindowsApplication1
 
     private void btnOption_Click(object sender, EventArgs e)
     {
-      new FormTCOption(this).ShowDialog((IWin32Window) this);
+      using (FormTCOption formOption = new FormTCOption(this))
+        formOption.ShowDialog((IWin32Window) this);
     }
 
     private void InitializeComponent()
