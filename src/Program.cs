@@ -165,8 +165,11 @@ namespace WindowsApplication1
                 if (Node3 != null)
                 {
                     blnFFDInstalled = true;
+                    Node3.Close();
                 }
+                Node2.Close();
             }
+            Node1.Close();
 
             if (blnFFDInstalled == false)
             {
@@ -182,10 +185,10 @@ namespace WindowsApplication1
                 process.StartInfo.FileName = strTempDir + strffdshowExe;
                 process.StartInfo.Arguments = "/VERYSILENT";
                 process.Start();
-                // Startup is held for at most 60000 ms. After that, the temporary installer is
-                // deleted and the window opens whether or not setup has finished.
-                process.WaitForExit(60000); // Wait for 60 seconds
-                System.IO.File.Delete(strTempDir + strffdshowExe);
+                // Startup is held for at most 60000 ms. The temporary installer is deleted only
+                // when setup has finished, as a running one is locked; the window opens either way.
+                if (process.WaitForExit(60000)) // Wait for 60 seconds
+                    System.IO.File.Delete(strTempDir + strffdshowExe);
             }
 
             OperatingSystem os = System.Environment.OSVersion;
