@@ -195,10 +195,10 @@ namespace WindowsApplication1
             Version vs = os.Version;
             // Only the major OS version is passed to Form1. For example, version 6.1 gives 6 and
             // 10.0 gives 10.
-            int strSysVer = vs.Major;
+            int intSysVer = vs.Major;
 
             
-            Application.Run(new Form1(intLangID, strSysVer));
+            Application.Run(new Form1(intLangID, intSysVer));
         }
     }
 }
