@@ -7,16 +7,16 @@ namespace WindowsApplication1
 {
   public class Form1 : Form
   {
-    private static readonly int[] m_LangIDs = new int[4] { 2052, 1028, 1033, 1049 };
+    private static readonly int[] m_LangIDs = new int[] { 2052, 1028, 1033, 1049 };
     private INIClass m_Ini;
     private Button btnOption;
     public Font mainFont = new Font(FontFamily.GenericSansSerif, 9f);
-    public string[][] m_ISOUI = new string[4][]
+    public string[][] m_ISOUI = new string[][]
     {
-      new string[20] { "", "", "", "", "", "", "", "", "", "", "", "", "", "关闭", "", "", "", "", "", "设置" },
-      new string[20] { "", "", "", "", "", "", "", "", "", "", "", "", "", "關閉", "", "", "", "", "", "設置" },
-      new string[20] { "", "", "", "", "", "", "", "", "", "", "", "", "", "Close", "", "", "", "", "", "Settings" },
-      new string[20] { "", "", "", "", "", "", "", "", "", "", "", "", "", "Закрыть", "", "", "", "", "", "Настройки" }
+      new string[] { "", "", "", "", "", "", "", "", "", "", "", "", "", "关闭", "", "", "", "", "", "设置" },
+      new string[] { "", "", "", "", "", "", "", "", "", "", "", "", "", "關閉", "", "", "", "", "", "設置" },
+      new string[] { "", "", "", "", "", "", "", "", "", "", "", "", "", "Close", "", "", "", "", "", "Settings" },
+      new string[] { "", "", "", "", "", "", "", "", "", "", "", "", "", "Закрыть", "", "", "", "", "", "Настройки" }
     };
     public int m_UIIndex;
     public Form1.MapSource m_Map;
@@ -55,7 +55,7 @@ namespace WindowsApplication1
     private void btnOption_Click(object sender, EventArgs e)
     {
       using (FormTCOption formOption = new FormTCOption(this))
-        formOption.ShowDialog((IWin32Window) this);
+        formOption.ShowDialog(this);
     }
 
     private void InitializeComponent()
@@ -71,7 +71,7 @@ namespace WindowsApplication1
       this.AutoScaleMode = AutoScaleMode.None;
       this.BackColor = Color.White;
       this.ClientSize = new Size(371, 134);
-      this.Controls.Add((Control) this.btnOption);
+      this.Controls.Add(this.btnOption);
       this.Name = "Form1";
       this.StartPosition = FormStartPosition.CenterScreen;
       this.Text = "Form1";

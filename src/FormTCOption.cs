@@ -100,7 +100,7 @@ namespace WindowsApplication1
       this.button1.Click += new EventHandler(this.button1_Click);
       this.selLangId.DropDownStyle = ComboBoxStyle.DropDownList;
       this.selLangId.FormattingEnabled = true;
-      this.selLangId.Items.AddRange(new object[4]
+      this.selLangId.Items.AddRange(new object[]
       {
         "簡體中文",
         "繁體中文",
@@ -113,7 +113,7 @@ namespace WindowsApplication1
       this.selLangId.TabIndex = 4;
       this.selMap.DropDownStyle = ComboBoxStyle.DropDownList;
       this.selMap.FormattingEnabled = true;
-      this.selMap.Items.AddRange(new object[2]
+      this.selMap.Items.AddRange(new object[]
       {
         "Google地圖",
         "百度地圖"
@@ -122,21 +122,21 @@ namespace WindowsApplication1
       this.selMap.Name = "selMap";
       this.selMap.Size = new Size(100, 20);
       this.selMap.TabIndex = 2;
-      this.group3.Controls.Add((Control) this.selMap);
+      this.group3.Controls.Add(this.selMap);
       this.group3.Location = new Point(199, 12);
       this.group3.Name = "group3";
       this.group3.Size = new Size(160, 47);
       this.group3.TabIndex = 0;
       this.group3.TabStop = false;
       this.group3.Text = "選擇地圖";
-      this.groupBox2.Controls.Add((Control) this.selLangId);
+      this.groupBox2.Controls.Add(this.selLangId);
       this.groupBox2.Location = new Point(12, 12);
       this.groupBox2.Name = "groupBox2";
       this.groupBox2.Size = new Size(160, 47);
       this.groupBox2.TabIndex = 0;
       this.groupBox2.TabStop = false;
       this.groupBox2.Text = "選擇語言";
-      this.groupBox1.Controls.Add((Control) this.selUnit);
+      this.groupBox1.Controls.Add(this.selUnit);
       this.groupBox1.Location = new Point(12, 65);
       this.groupBox1.Name = "groupBox1";
       this.groupBox1.Size = new Size(160, 47);
@@ -145,7 +145,7 @@ namespace WindowsApplication1
       this.groupBox1.Text = "時速單位";
       this.selUnit.DropDownStyle = ComboBoxStyle.DropDownList;
       this.selUnit.FormattingEnabled = true;
-      this.selUnit.Items.AddRange(new object[2]
+      this.selUnit.Items.AddRange(new object[]
       {
         "公里/小時",
         "英里/小時"
@@ -157,10 +157,10 @@ namespace WindowsApplication1
       this.AutoScaleMode = AutoScaleMode.None;
       this.BackColor = Color.White;
       this.ClientSize = new Size(371, 134);
-      this.Controls.Add((Control) this.groupBox1);
-      this.Controls.Add((Control) this.groupBox2);
-      this.Controls.Add((Control) this.group3);
-      this.Controls.Add((Control) this.button1);
+      this.Controls.Add(this.groupBox1);
+      this.Controls.Add(this.groupBox2);
+      this.Controls.Add(this.group3);
+      this.Controls.Add(this.button1);
       this.FormBorderStyle = FormBorderStyle.None;
       this.MaximizeBox = false;
       this.MinimizeBox = false;
