@@ -64,11 +64,8 @@ namespace WindowsApplication1
         this.m_MainForm.ChangeMapType(0);
       if (Form1.UnitMeasure.KMH != this.m_MainForm.m_Unit && this.selUnit.SelectedIndex == 0)
         this.m_MainForm.ChangeUnit(0);
-      // Returns unless the unit is changing to mph, so ChangeUnit(1) runs only when the current
-      // unit isn't MPH and the second item is selected.
-      if (Form1.UnitMeasure.MPH == this.m_MainForm.m_Unit || this.selUnit.SelectedIndex != 1)
-        return;
-      this.m_MainForm.ChangeUnit(1);
+      if (Form1.UnitMeasure.MPH != this.m_MainForm.m_Unit && this.selUnit.SelectedIndex == 1)
+        this.m_MainForm.ChangeUnit(1);
     }
 
     protected override void Dispose(bool disposing)
